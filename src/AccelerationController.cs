@@ -11,7 +11,7 @@ public class AccelerationController : MonoBehaviour {
 
     public void onButtonDown(){
 		if (controlType == ControllType.Accelerator) {
-			if (GameManager.GetInstance.isBonusLevel) {
+			if (GameManager.GetInstance.isBonusLevel || !GameContol.Insatnce) {
 				SteeringWheel.instance.accelerationvalue = 1f;
 			} else {
 				// Tutorial steps: 0 means the first accelerator press moves to step 1. At step 2
@@ -29,7 +29,7 @@ public class AccelerationController : MonoBehaviour {
 					SteeringWheel.instance.accelerationvalue = 0f;
 				} else if (GameContol.Insatnce.tutorialCount == 3) {
 
-					if (GearController.instance.gear == GearController.Gear.First) {
+					if (GearController.instance.gear == CARCONTROLLERENGINE.GEAR.FRONT) {
 						SteeringWheel.instance.accelerationvalue = 0f;
 					} else {
 						SteeringWheel.instance.accelerationvalue = 1f;
@@ -41,7 +41,7 @@ public class AccelerationController : MonoBehaviour {
 			}
 		} else {
 			SteeringWheel.instance.breakValue = 1f;
-			if (GameContol.Insatnce.tutorialCount == 2) {
+			if (GameContol.Insatnce && GameContol.Insatnce.tutorialCount == 2) {
 				GameContol.Insatnce.tutorialCount = 3;
 				PlayerPrefs.SetInt ("tutorialCount", GameContol.Insatnce.tutorialCount);
 				GameContol.Insatnce.TutorialPannal.transform.GetChild (3).gameObject.SetActive (true);
@@ -70,4 +70,9 @@ public class AccelerationController : MonoBehaviour {
 		StopCoroutine ("waitforsometime");
 	}
 
+}
+
+public enum ControllType {
+	Accelerator,
+	Brake
 }

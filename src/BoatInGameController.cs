@@ -116,6 +116,7 @@ public class BoatInGameController : MonoBehaviour
         if (this.tutorialCountForship == 0 && GameManager.GetInstance.selectedLevelNo == 2)
         {
             this.TutorialPannalForShip.SetActive(true);
+            PlayerPrefs.SetInt("tutorialCountForship", ++this.tutorialCountForship);
         }
 
         this.SetProperties();

@@ -313,3 +313,19 @@ public class CutSceneManager : MonoBehaviour
         }
     }
 }
+
+public enum CUTSCENE_STATE
+{
+    NULL,
+    WALKING,
+    LOOKING_AT_POLICE
+}
+
+public enum CHARACTER_ANIMATION_STATE
+{
+    NULL,
+    WALKING,
+    LOOKING_AT_POLICE,
+    RUNNING,
+    START_CLIMBING
+}

@@ -139,3 +139,18 @@ public class EndCutSceneManager : MonoBehaviour
         Destroy(gameObject);
     }
 }
+
+public enum BOY_STATE
+{
+    IDLE,
+    WALKING,
+    BREATH,
+    WALKING_BACK
+}
+
+public enum GIRL_STATE
+{
+    IDLE,
+    WALKING,
+    BREATH
+}

@@ -13,6 +13,8 @@ public class Smoketrail : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		foreach (EllipsoidParticleEmitter emmiter in emmiters) {
+			emmiter.minEmission = emmiter.maxEmission = maxEmission * shipContreller.speed;
+		}
 	}
 }

@@ -244,3 +244,11 @@ public class SoundIntegration : MonoBehaviour
 		setVolume(1);
 	}
 }
+
+public enum SOUND_CLIP
+{
+	MENU_BG_SOUND,
+	INGAME_BG_SOUND,
+	BUTTON_CLICK_SOUND,
+	PUNJABI
+}

@@ -183,7 +183,7 @@ public class SteeringWheel : MonoBehaviour
         wheelBeingHeld = false;
         print("drag steer 1");
 		// Releasing the wheel at tutorial step 1 moves to step 2.
-		if (GameContol.Insatnce.tutorialCount == 1) {
+		if (GameContol.Insatnce && GameContol.Insatnce.tutorialCount == 1) {
 			GameContol.Insatnce.tutorialCount = 2;
 			PlayerPrefs.SetInt ("tutorialCount", GameContol.Insatnce.tutorialCount);
 			GameContol.Insatnce.TutorialPannal.transform.GetChild (2).gameObject.SetActive (true);

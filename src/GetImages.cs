@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GetImages
+{
+    public static void ReleaseAllImages()
+    {
+        Resources.UnloadUnusedAssets();
+    }
+}
