@@ -48,7 +48,7 @@ namespace Player
         public GameObject Find(string nameOrPath)
         {
             string[] p = nameOrPath.Split(new[] { '/' }, 2);
-            GameObject found = null;
+            GameObject found = null, active = null;
             foreach (GameObject go in Engine.AllObjects())
             {
                 if (go == null || go.name != p[0]) continue;
@@ -59,10 +59,11 @@ namespace Player
                     if (t == null) continue;
                     g = t.gameObject;
                 }
-                if (g.activeInHierarchy) return g;
+                if (g.activeInHierarchy && Visible(g.transform)) return g;
+                if (g.activeInHierarchy && active == null) active = g;
                 if (found == null) found = g;
             }
-            return found;
+            return active ?? found;
         }
 
         string Do(string[] a)
