@@ -90,11 +90,11 @@ public class ShipTests
         Assert.True(cam.localPosition.magnitude > still + 30);
         Assert.Equal(30 * control.speed, Get<EllipsoidParticleEmitter>(h, "cruise/Smoke/Emitter").minEmission, 3);
         Assert.NotEqual(Quaternion.identity, h.Find("cruise/Tilt/Bobble").transform.localRotation);
-        Run(h, "down SteeringWheel 150 250", "drag SteeringWheel 250 150", "wait 0.5");
+        Run(h, "down SteeringWheel 200 300", "drag SteeringWheel 300 200", "wait 0.5");
         Assert.Equal(0.45f, control.steering, 3);
         Assert.Equal(0.45f * 12, h.Find("cruise/Tilt").transform.localEulerAngles.z, 2);
         Assert.True(cruise.eulerAngles.y > 1 && cruise.eulerAngles.y < 90);
-        Run(h, "up SteeringWheel 250 150", "up btn_accelerator", "wait 3");
+        Run(h, "up SteeringWheel 300 200", "up btn_accelerator", "wait 3");
         Assert.Equal(0f, control.steering);
         Assert.Equal(0f, control.speed);
         Transform bar = h.Find("DirectionBar").transform, points = h.Find("WayPoints").transform;

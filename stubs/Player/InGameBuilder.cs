@@ -66,14 +66,7 @@ namespace Player
             Ui.Txt("txt_coins", Ui.Go("CoinBar", Ui.Go("HUD", gui).transform).transform, "0");
             Image health = Ui.Img("Helthbar", gui).GetComponent<Image>();
             Image needle = Rect("SpedometerAncher", Ui.Img("Speedometer", gui).transform).AddComponent<Image>();
-            GameObject wheel = Rect("SteeringWheel", gui);
-            wheel.transform.position = new Vector3(200, 200, 0);
-            SteeringWheel steer = wheel.AddComponent<SteeringWheel>();
-            steer.UI_Element = wheel.AddComponent<Image>();
-            Ui.Img("Wheel", wheel.transform);
-            Ui.Img("Arrows", wheel.transform).GetComponent<Image>().enabled = false;
-            Pedal("btn_accelerator", gui, 1100, ControllType.Accelerator);
-            Pedal("btn_brake", gui, 950, ControllType.Brake);
+            Controls(gui);
             GameObject gearButton = Ui.Img("btn_gear", gui);
             GearController gear = gearButton.AddComponent<GearController>();
             gear.gearImage = gearButton.GetComponent<Image>();
@@ -108,6 +101,19 @@ namespace Player
 
         public static void RegisterResources()
         {
+        }
+
+        // The steering wheel, accelerator and brake, shared with the Ship scene.
+        internal static void Controls(Transform gui)
+        {
+            GameObject wheel = Rect("SteeringWheel", gui);
+            wheel.transform.position = new Vector3(200, 200, 0);
+            SteeringWheel steer = wheel.AddComponent<SteeringWheel>();
+            steer.UI_Element = wheel.AddComponent<Image>();
+            Ui.Img("Wheel", wheel.transform);
+            Ui.Img("Arrows", wheel.transform).GetComponent<Image>().enabled = false;
+            Pedal("btn_accelerator", gui, 1100, ControllType.Accelerator);
+            Pedal("btn_brake", gui, 950, ControllType.Brake);
         }
 
         static GameObject At(string name, Transform parent, float x, float y, float z)

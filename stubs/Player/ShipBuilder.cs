@@ -1,7 +1,6 @@
 // Stand-in for the engine's Ship scene file (levels 2 and 4): its objects and wiring.
 using GameBrain.InGame;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Player
@@ -20,13 +19,7 @@ namespace Player
             Thing("Text", timer, Vector3.zero).AddComponent<Text>();
             GameButton("btn_pause", menu, new Vector3(900, 560, 0));
             GameButton("WatchAdsIncressSpeed", menu, new Vector3(700, 560, 0));
-            GameObject wheel = new GameObject("SteeringWheel", typeof(RectTransform));
-            wheel.transform.SetParent(menu.transform, false);
-            wheel.transform.localPosition = new Vector3(150, 150, 0);
-            SteeringWheel steering = wheel.AddComponent<SteeringWheel>();
-            steering.UI_Element = wheel.AddComponent<Image>();
-            Pedal("btn_accelerator", menu, new Vector3(900, 150, 0), ControllType.Accelerator);
-            Pedal("btn_brake", menu, new Vector3(780, 150, 0), ControllType.Brake);
+            InGameBuilder.Controls(menu.transform);
             GameObject adPanel = Thing("watchAdPannal", gui, Vector3.zero);
             GameButton("btn_watchaddcontinue", adPanel, new Vector3(400, 300, 0));
             GameButton("btn_watchaddfailed", adPanel, new Vector3(600, 300, 0));
@@ -139,36 +132,14 @@ namespace Player
 
         static GameObject Thing(string name, GameObject parent, Vector3 pos)
         {
-            GameObject go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent.transform, false);
+            GameObject go = Ui.Go(name, parent != null ? parent.transform : null);
             go.transform.localPosition = pos;
             return go;
         }
 
         static void GameButton(string name, GameObject parent, Vector3 pos)
         {
-            GameObject go = Thing(name, parent, pos);
-            go.AddComponent<Image>();
-            go.AddComponent<Button>();
-            go.AddComponent<AssignListenerToButton>();
-        }
-
-        static void Pedal(string name, GameObject parent, Vector3 pos, ControllType type)
-        {
-            GameObject go = Thing(name, parent, pos);
-            go.AddComponent<Image>();
-            AccelerationController pedal = go.AddComponent<AccelerationController>();
-            pedal.controlType = type;
-            EventTrigger trigger = go.AddComponent<EventTrigger>();
-            trigger.triggers.Add(Entry(EventTriggerType.PointerDown, pedal, "onButtonDown"));
-            trigger.triggers.Add(Entry(EventTriggerType.PointerUp, pedal, "onButtonUp"));
-        }
-
-        static EventTrigger.Entry Entry(EventTriggerType type, Object target, string method)
-        {
-            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
-            entry.callback.AddPersistentListener(target, method);
-            return entry;
+            Ui.Btn(name, parent.transform).transform.localPosition = pos;
         }
     }
 }
