@@ -15,7 +15,6 @@ namespace Player
 
         public Host()
         {
-            foreach (GameObject g in Engine.AllObjects()) if (g != null && g.transform.parent == null) UnityEngine.Object.DestroyImmediate(g);
             Engine.Reset();
             Engine.RegisterScene("Splash", SplashBuilder.Build);
             Engine.RegisterScene("MainMenu", MainMenuBuilder.Build);

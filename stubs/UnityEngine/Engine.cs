@@ -34,6 +34,7 @@ namespace UnityEngine {
         }
 
         public static void Reset() {
+            foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.tr.parent == null) DestroyNow(g);
             foreach (GameObject g in all) {
                 g.destroyed = true;
                 foreach (Component c in g.comps) c.destroyed = true;
