@@ -147,14 +147,16 @@ public class BoatInGameController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Level 4 uses the boat camera, sky and water and level 2 the cruise ones. Any other level
-    /// keeps the scene as authored. Index 0 of each colour array is the bottom colour and index 1
-    /// the top.
+    /// Level 4 plays the boat, with the boat camera, sky and water, and level 2 the cruise with the
+    /// cruise ones; the other ship is switched off. Any other level keeps the scene as authored.
+    /// Index 0 of each colour array is the bottom colour and index 1 the top.
     /// </summary>
     void SetProperties()
     {
         if(GameManager.GetInstance.selectedLevelNo == 4)
         {
+            this.cruise.SetActive(false);
+            this.camSetting.Cam.GetComponentInChildren<BoatCameraManager>().control = this.ship.GetComponent<BoatManager>();
             RenderSettings.skybox = this.skySetting.skyBoxForBoat;
             this.camSetting.Cam.transform.position = this.camSetting.camPosFor_boat.position;
             this.waterSetting.water.GetComponent<Renderer>().material.SetColor("_BottomColor", this.waterSetting.ForBoat[0]);
@@ -162,6 +164,7 @@ public class BoatInGameController : MonoBehaviour
         }
         if (GameManager.GetInstance.selectedLevelNo == 2)
         {
+            this.ship.SetActive(false);
             this.camSetting.Cam.transform.position = this.camSetting.camPosFor_cruise.position;
             RenderSettings.skybox = this.skySetting.skyBoxForCruise;
             this.waterSetting.water.GetComponent<Renderer>().material.SetColor("_BottomColor", this.waterSetting.ForCruise[0]);

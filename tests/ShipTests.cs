@@ -49,7 +49,8 @@ public class ShipTests
     {
         var h = Play(2);
         var c = BoatInGameController.GetInstance;
-        Assert.Equal(c.camSetting.camPosFor_cruise.position, c.camSetting.Cam.transform.position);
+        Assert.False(c.ship.activeSelf);
+        Assert.Equal(c.camSetting.camPosFor_cruise.position, c.camSetting.Cam.transform.localPosition);
         Assert.Same(c.skySetting.skyBoxForCruise, RenderSettings.skybox);
         Material water = c.waterSetting.water.GetComponent<Renderer>().material;
         Assert.Equal(c.waterSetting.ForCruise[0], water.GetColor("_BottomColor"));
@@ -87,6 +88,7 @@ public class ShipTests
         var control = Get<BoatManager>(h, "cruise");
         Assert.True(control.speed > 0.9f);
         Assert.True(cruise.position.z > 10);
+        Assert.Equal(cruise.position, h.Find("CameraManager").transform.position);
         Assert.True(cam.localPosition.magnitude > still + 30);
         Assert.Equal(30 * control.speed, Get<EllipsoidParticleEmitter>(h, "cruise/Smoke/Emitter").minEmission, 3);
         Assert.NotEqual(Quaternion.identity, h.Find("cruise/Tilt/Bobble").transform.localRotation);
@@ -251,25 +253,41 @@ public class ShipTests
     }
 
     [Fact]
-    public void Level4UsesTheBoatsViewMusicParkPointAndCap()
+    public void Level4PlaysTheBoatWithItsViewMusicHealthParkPointAndTheCruiseCap()
     {
         var h = Play(4);
         var c = BoatInGameController.GetInstance;
-        Assert.Equal(c.camSetting.camPosFor_boat.position, c.camSetting.Cam.transform.position);
+        Assert.False(c.cruise.activeSelf);
+        Assert.Equal(c.camSetting.camPosFor_boat.position, c.camSetting.Cam.transform.localPosition);
         Assert.Same(c.skySetting.skyBoxForBoat, RenderSettings.skybox);
         Assert.Equal(c.waterSetting.ForBoat[1], c.waterSetting.water.GetComponent<Renderer>().material.GetColor("_TopColor"));
         Assert.False(c.TutorialPannalForShip.activeSelf);
         Assert.Contains("play: INGAME_BG_SOUND", log);
         Assert.Matches("^11:5[0-9]$", Clock(h));
-        Run(h, "move cruise 0 0 1100", "wait 0.2");
-        Assert.False(Get<Animator>(h, "LastParkPoint").enabled);
-        Run(h, "move boat 0 0 1100", "wait 0.2");
-        Assert.True(Get<Animator>(h, "LastParkPoint").enabled);
         var stats = Get<BoatValuesContainer>(h, "cruise");
         for (int i = 0; i < 9; i++) Run(h, "tap WatchAdsIncressSpeed", "wait 0.5");
         Assert.Equal(2700f, stats.maxMovementSpeed);
+
+        Transform boat = h.Find("boat").transform, cam = h.Find("ShipCamera").transform;
+        float still = cam.localPosition.magnitude;
+        Run(h, "down btn_accelerator", "wait 2");
+        Assert.True(boat.position.z > 10);
+        Assert.Equal(boat.position, h.Find("CameraManager").transform.position);
+        Assert.True(cam.localPosition.magnitude > still + 30);
+        Transform bar = h.Find("DirectionBar").transform;
+        Assert.Same(boat, bar.parent);
+        Run(h, "wait 0.5", "hit boat rock");
+        Assert.True(Get<Image>(h, "helthBar").fillAmount < 1);
         Crash(h, "boat");
         Assert.True(c.watchAdPannal.activeSelf);
+        Run(h, "tap btn_watchaddcontinue", "wait 1");
+        Assert.Equal(100f, Health(h, "boat"));
+        Assert.Equal(1f, Get<Image>(h, "helthBar").fillAmount);
+        Run(h, "move boat 0 0 1100", "wait 0.2");
+        Assert.True(Get<Animator>(h, "LastParkPoint").enabled);
+        Run(h, "hit boat LastParkPoint", "wait 1");
+        Assert.True(GameManager.GetInstance.isYouWin);
+        Assert.Equal(5, PlayerPrefs.GetInt("totalUnlockedLevels"));
     }
 
     class V3 : System.Collections.Generic.IEqualityComparer<Vector3>

@@ -39,9 +39,12 @@ namespace Player
             park.GetComponent<BoxCollider>().size = new Vector3(60, 20, 60);
             park.AddComponent<LastParkPoint>();
             GameObject route = Route("WayPoints", new Vector3(0, 0, 300), new Vector3(120, 0, 700), new Vector3(0, 0, 1100), new Vector3(0, 0, 1500));
-            DirectionBar direction = Thing("DirectionBar", cruise, new Vector3(0, 20, 30)).AddComponent<DirectionBar>();
-            direction.wayPointTransform = route.transform;
-            direction.ship = cruise.transform;
+            foreach (GameObject ship in new[] { cruise, boat })
+            {
+                DirectionBar direction = Thing("DirectionBar", ship, new Vector3(0, 20, 30)).AddComponent<DirectionBar>();
+                direction.wayPointTransform = route.transform;
+                direction.ship = ship.transform;
+            }
 
             GameObject ai = Thing("AIBoat", null, new Vector3(300, 0, 0));
             ai.AddComponent<BoxCollider>().size = new Vector3(6, 4, 16);
