@@ -111,10 +111,10 @@ public class InGameTests
     public void WheelPedalsAndGearDriveTheCarAfterTheIntroCamera()
     {
         Host h = Drive();
-        Assert.False(Camera.main.GetComponent<CarCameraManager>().enabled);
+        Assert.False(Camera.main.GetComponentInParent<CarCameraManager>().enabled);
         Assert.Equal(0f, SteeringWheel.instance.accelerationvalue);
         h.Run("wait 3");
-        Assert.True(Camera.main.GetComponent<CarCameraManager>().enabled);
+        Assert.True(Camera.main.GetComponentInParent<CarCameraManager>().enabled);
         Assert.Equal(1f, SteeringWheel.instance.accelerationvalue);
         h.Run("wait 3");
         Transform car = h.Find("Vehicle").transform;
@@ -357,22 +357,28 @@ public class InGameTests
     }
 
     [Fact]
-    public void ShakeButtonShakesTheCameraAndItSettlesBack()
+    public void ShakeButtonAndACrashShakeTheCameraAndItSettlesBack()
     {
         Host h = Drive();
         h.Run("wait 3");
         h.Run("down btn_brake");
         h.Run("wait 3");
-        Vector3 at = Camera.main.transform.position;
-        ShakeCamera s = Camera.main.GetComponent<ShakeCamera>();
+        Transform cam = Camera.main.transform;
+        Vector3 at = cam.position;
+        ShakeCamera s = cam.GetComponentInParent<ShakeCamera>();
         Assert.False(s.Shaking);
         Assert.Contains("tapped Shake (gui)", h.Run("tap Shake"));
         Assert.True(s.Shaking);
-        Assert.True(s.ShakeIntensity > 0.15f);
+        h.Run("wait 0.1");
+        Assert.NotEqual(at, cam.position);
         h.Run("wait 1");
         Assert.False(s.Shaking);
-        Assert.True(s.ShakeIntensity <= 0);
-        Assert.Equal(at, Camera.main.transform.position);
+        Assert.Equal(at, cam.position);
+        h.Run("hit Vehicle Barricade");
+        Assert.NotEqual(0f, cam.localPosition.x);
+        Assert.Equal(at.y, cam.position.y);
+        h.Run("wait 0.5");
+        Assert.Equal(at, cam.position);
     }
 
     // Rules and branches the jobs rest on.

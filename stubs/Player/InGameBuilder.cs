@@ -155,16 +155,18 @@ namespace Player
 
         static void Vehicle(Transform level, Transform breakers, GameObject barrier, bool bonus)
         {
-            GameObject cam = At("MainCamera", level, 0, 8, -30);
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>();
-            CameraMove move = cam.AddComponent<CameraMove>();
+            // The rig follows the car and ShakeCamera shakes it; CameraShake jitters the camera inside it.
+            GameObject rig = At("CameraRig", level, 0, 8, -30);
+            CameraMove move = rig.AddComponent<CameraMove>();
             move.isShowAniomation = true;
             move.target_Transform = At("CameraTarget", level, 0, 4.5f, -8).transform;
-            cam.AddComponent<CarCameraManager>().enabled = false;
+            rig.AddComponent<CarCameraManager>().enabled = false;
+            rig.AddComponent<ShakeCamera>();
+            GameObject cam = Ui.Go("MainCamera", rig.transform);
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
             cam.AddComponent<CameraClippingDevice>();
             cam.AddComponent<CameraShake>();
-            cam.AddComponent<ShakeCamera>();
             GameObject v = At("Vehicle", level, 0, 0.5f, 0);
             v.tag = "player";
             v.AddComponent<Rigidbody>();
