@@ -315,9 +315,10 @@ public class GameManager : MonoBehaviour
                 else if (GameStates.currentState == GAME_STATE.PAUSEMENU)//Pause
                 {
                     // Leaving pause has to undo everything PauseMenu() set: time scale, listener
-                    // volume and the pause flag.
+                    // volume, the pause flag and the sound mode.
                     Time.timeScale = 1;
                     AudioListener.volume = 1;
+                    SoundIntegration.GetInstance.setSoundMode(soundStatus);
                     isGamePause = false;
                     GameStates.SetCurrentStateTo(GAME_STATE.INGAME);
 
@@ -518,6 +519,7 @@ public class GameManager : MonoBehaviour
                 isGamePause = false;
                 Time.timeScale = 1;
                 AudioListener.volume = 1;
+                loadLevel("MainMenu");
                 GameStates.SetCurrentStateTo(GAME_STATE.MAINMENU);
                 break;
             case "btn_settingpause":
@@ -769,6 +771,7 @@ public class GameManager : MonoBehaviour
                 isGamePause = false;
                 Time.timeScale = 1;
                 AudioListener.volume = 1;
+                SoundIntegration.GetInstance.setSoundMode(soundStatus);
                 GameStates.SetCurrentStateTo(GAME_STATE.INGAME);
 
                 break;
@@ -776,6 +779,7 @@ public class GameManager : MonoBehaviour
                 isGamePause = false;
                 Time.timeScale = 1;
                 AudioListener.volume = 1;
+                SoundIntegration.GetInstance.setSoundMode(soundStatus);
 
 
                 if (selectedLevelNo == 1 || selectedLevelNo == 3 || selectedLevelNo == 5)
@@ -1558,7 +1562,7 @@ public class GameManager : MonoBehaviour
             setAllScreenDisable();
             callonce = true;
             // Pausing freezes scaled time and silences all audio. Every resume path must restore
-            // timeScale to 1 and volume to 1.
+            // timeScale to 1, volume to 1 and the player's sound mode.
             Time.timeScale = 0;
             AudioListener.volume = 0;
             isGamePause = true;

@@ -306,11 +306,15 @@ public class InGameTests
         Assert.Equal(GAME_STATE.INGAME, GameStates.currentState);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, AudioListener.volume);
+        Assert.True(SoundIntegration.GetInstance.soundON);
         h.Run("key Escape");
         Assert.Equal(GAME_STATE.PAUSEMENU, GameStates.currentState);
+        h.Run("wait 0.5");
+        Assert.False(SoundIntegration.GetInstance.soundON);
         h.Run("key Escape");
         Assert.Equal(GAME_STATE.INGAME, GameStates.currentState);
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(SoundIntegration.GetInstance.soundON);
         h.Run("pause");
         Assert.Equal(GAME_STATE.PAUSEMENU, GameStates.currentState);
         h.Run("resume");
@@ -325,9 +329,9 @@ public class InGameTests
         h.Run("wait 1");
         Assert.Equal(GAME_STATE.INGAME, GameStates.currentState);
         Assert.Equal(1f, Time.timeScale);
-        h.Run("tap btn_pause");
+        Assert.Contains("play: BUTTON_CLICK_SOUND", h.Run("tap btn_pause"));
         h.Run("wait 0.5");
-        h.Run("tap btn_mainmenu");
+        h.Run("tap btn_menupause");
         h.Run("wait 3");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(GAME_STATE.MAINMENU, GameStates.currentState);

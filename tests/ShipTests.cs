@@ -245,8 +245,11 @@ public class ShipTests
         Assert.Matches("^07:5[0-9]$", Clock(h));
         Run(h, "pause", "resume");
         Assert.Equal(GAME_STATE.PAUSEMENU, GameStates.currentState);
-        Run(h, "wait 0.5", "tap btn_settings", "wait 0.5", "key Escape");
+        Run(h, "wait 0.5", "tap btn_settings", "wait 0.5", "tap btn_sound", "key Escape");
         Assert.Equal(GAME_STATE.PAUSEMENU, GameStates.currentState);
+        Run(h, "key Escape");
+        Assert.Equal(GAME_STATE.INGAME, GameStates.currentState);
+        Assert.DoesNotContain("BUTTON_CLICK_SOUND", Run(h, "wait 0.5", "tap btn_pause"));
         Run(h, "wait 0.5", "tap btn_mainmenu", "wait 3");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(GAME_STATE.MAINMENU, GameStates.currentState);
