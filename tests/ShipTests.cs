@@ -56,6 +56,7 @@ public class ShipTests
         Assert.Equal(c.waterSetting.ForCruise[0], water.GetColor("_BottomColor"));
         Assert.Equal(c.waterSetting.ForCruise[1], water.GetColor("_TopColor"));
         Assert.True(c.TutorialPannalForShip.activeSelf);
+        Assert.Equal(800, Camera.main.farClipPlane);
         Assert.Contains("play: MENU_BG_SOUND", log);
         Assert.Equal("0", Get<Text>(h, "GUI/IngameMenu/txt_coins").text);
         Run(h, "tap btn_pause", "wait 0.5", "tap btn_replypause", "wait 3");
@@ -253,6 +254,7 @@ public class ShipTests
         Run(h, "wait 0.5", "tap btn_mainmenu", "wait 3");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(GAME_STATE.MAINMENU, GameStates.currentState);
+        Assert.Null(RenderSettings.skybox);
     }
 
     [Fact]

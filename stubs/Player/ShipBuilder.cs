@@ -72,6 +72,7 @@ namespace Player
             GameObject shipCamera = Thing("ShipCamera", pivot, new Vector3(0, 5, -10));
             shipCamera.tag = "MainCamera";
             shipCamera.AddComponent<Camera>();
+            shipCamera.AddComponent<CameraClippingDevice>();
             BoatCameraManager follow = shipCamera.AddComponent<BoatCameraManager>();
             follow.control = cruiseControl;
             follow.distance = AnimationCurve.Linear(0, 40, 1, 80);

@@ -237,6 +237,7 @@ namespace UnityEngine {
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.tr.parent == null && !g.kept) DestroyNow(g);
             sceneName = scenes[i].name;
+            RenderSettings.Reset();
             building++;
             try { scenes[i].build(); } catch (Exception e) { Debug.LogException(e); } finally { building--; }
             Refresh();
