@@ -109,7 +109,8 @@ namespace Player
                 case "show":
                     return Show(a[1]);
                 case "state":
-                    return "scene " + SceneManager.GetActiveScene().name + ", state " + GameStates.currentState;
+                    return "scene " + SceneManager.GetActiveScene().name + ", state " + GameStates.currentState + ", quality " + QualitySettings.GetQualityLevel()
+                        + ", sky " + (RenderSettings.skybox != null ? RenderSettings.skybox.name : "default");
                 case "quit":
                     Engine.ApplicationQuit();
                     return "quit";
@@ -145,13 +146,23 @@ namespace Player
         {
             GameObject go = Need(name);
             Transform t = go.transform;
-            string s = name + ": active " + go.activeInHierarchy + ", scale " + V(t.localScale) + ", position " + V(t.position);
+            string s = name + ": active " + go.activeInHierarchy + ", scale " + V(t.localScale) + ", position " + V(t.position) + ", rotation " + V(t.eulerAngles);
             Text x = go.GetComponent<Text>();
             if (x != null) s += ", text \"" + x.text + "\"";
             Image i = go.GetComponent<Image>();
             if (i != null) s += ", fill " + i.fillAmount.ToString(CultureInfo.InvariantCulture);
             Button b = go.GetComponent<Button>();
             if (b != null) s += ", interactable " + b.interactable;
+            Camera c = go.GetComponent<Camera>();
+            if (c != null) s += ", far clip " + c.farClipPlane.ToString(CultureInfo.InvariantCulture);
+            Animator an = go.GetComponent<Animator>();
+            if (an != null) s += ", animator enabled " + an.enabled;
+            ParticleEmitter e = go.GetComponent<ParticleEmitter>();
+            if (e != null) s += ", emission " + e.minEmission.ToString(CultureInfo.InvariantCulture);
+            ParticleSystem p = go.GetComponent<ParticleSystem>();
+            if (p != null) s += ", emission " + p.emission.rateOverTime.constant.ToString(CultureInfo.InvariantCulture);
+            Renderer r = go.GetComponent<Renderer>();
+            if (r != null) s += ", texture " + (r.material.mainTexture != null ? r.material.mainTexture.name : "none");
             return s;
         }
 
