@@ -140,9 +140,9 @@ public class BoatInGameController : MonoBehaviour
         }
         else if (GameManager.GetInstance.selectedLevelNo == 4)
         {
-            if (cruise.GetComponent<BoatManager>().mStats.maxMovementSpeed <= 2600)
+            if (ship.GetComponent<BoatManager>().mStats.maxMovementSpeed <= 2600)
             {
-                cruise.GetComponent<BoatManager>().mStats.maxMovementSpeed = cruise.GetComponent<BoatManager>().mStats.maxMovementSpeed + 100;
+                ship.GetComponent<BoatManager>().mStats.maxMovementSpeed = ship.GetComponent<BoatManager>().mStats.maxMovementSpeed + 100;
             }
         }
     }

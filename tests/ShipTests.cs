@@ -258,7 +258,7 @@ public class ShipTests
     }
 
     [Fact]
-    public void Level4PlaysTheBoatWithItsViewMusicHealthParkPointAndTheCruiseCap()
+    public void Level4PlaysTheBoatWithItsViewMusicHealthParkPointAndBoosterCap()
     {
         var h = Play(4);
         var c = BoatInGameController.GetInstance;
@@ -269,8 +269,10 @@ public class ShipTests
         Assert.False(c.TutorialPannalForShip.activeSelf);
         Assert.Contains("play: INGAME_BG_SOUND", log);
         Assert.Matches("^11:5[0-9]$", Clock(h));
-        var stats = Get<BoatValuesContainer>(h, "cruise");
+        var stats = Get<BoatValuesContainer>(h, "boat");
         for (int i = 0; i < 9; i++) Run(h, "tap WatchAdsIncressSpeed", "wait 0.5");
+        Assert.Equal(2400f, stats.maxMovementSpeed);
+        for (int i = 0; i < 4; i++) Run(h, "tap WatchAdsIncressSpeed", "wait 0.5");
         Assert.Equal(2700f, stats.maxMovementSpeed);
 
         Transform boat = h.Find("boat").transform, cam = h.Find("ShipCamera").transform;
