@@ -73,6 +73,12 @@ namespace CARCONTROLLERENGINE
             rb.velocity = Vector3.zero;
             transform.position = startPosition;
             transform.rotation = startRotation;
+            // The off-road check stopped when it offered the ad; play goes on, so it starts again.
+            CheckBusPosition check = GetComponentInChildren<CheckBusPosition>();
+            if (!check.IsInvoking("Check"))
+            {
+                check.InvokeRepeating("Check", 0.1f, 2f);
+            }
         }
     }
 }

@@ -47,7 +47,7 @@ public class CheckBusPosition : MonoBehaviour
                 }
                 else
                 {
-                    CancelInvoke("InvokeRepeating");
+                    CancelInvoke("Check");
                     GameContol.Insatnce.Helthbar.fillAmount = 0;
                     GameContol.Insatnce.OnWatchAdpannal();
                 }
@@ -62,7 +62,7 @@ public class CheckBusPosition : MonoBehaviour
             }
             else
             {
-                CancelInvoke("InvokeRepeating");
+                CancelInvoke("Check");
                 GameContol.Insatnce.Helthbar.fillAmount = 0;
                 GameContol.Insatnce.OnWatchAdpannal();
             }

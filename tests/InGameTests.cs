@@ -225,6 +225,7 @@ public class InGameTests
         h.Run("wait 3");
         Assert.True(Active(h, "watchAdPannal"));
         Assert.Equal(0f, Health());
+        Assert.False(h.Find("BusCheck").GetComponent<CheckBusPosition>().IsInvoking("Check"));
         h.Run("tap btn_watchaddcontinue");
         h.Run("wait 0.5");
         Assert.False(Active(h, "watchAdPannal"));
