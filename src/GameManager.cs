@@ -1108,6 +1108,10 @@ public class GameManager : MonoBehaviour
         }
         else if (GameStates.currentState == GAME_STATE.PAUSEMENU)
         {
+            Time.timeScale = 1;
+            AudioListener.volume = 1;
+            SoundIntegration.GetInstance.setSoundMode(soundStatus);
+            isGamePause = false;
             GameStates.SetCurrentStateTo(GAME_STATE.INGAME);
         }
 
