@@ -1390,7 +1390,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(loadingAsync(levelName));
+            StartCoroutine(loadingDelay(0, levelName));
             SceneManager.LoadScene(levelName);
         }
     }

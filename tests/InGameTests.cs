@@ -189,10 +189,15 @@ public class InGameTests
         h.Run("hit Vehicle Finish");
         h.Run("wait 2");
         Assert.Equal(coins + 105, PlayerPrefs.GetInt("playerCoins"));
+        Object firstMenu = null;
+        System.Action grab = () => firstMenu = firstMenu ?? Object.FindObjectOfType(typeof(MainMenuContoller));
+        Engine.FrameUpdate += grab;
         h.Run("tap btn_next");
         h.Run("wait 3");
+        Engine.FrameUpdate -= grab;
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(GAME_STATE.LEVELSELECTION, GameStates.currentState);
+        Assert.True(firstMenu != null, "the menu scene is loaded once");
     }
 
     [Fact]
