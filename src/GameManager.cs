@@ -1807,8 +1807,7 @@ public class GameManager : MonoBehaviour
                 }
 
                 FireBaseAnalyticsIntegration.SharedInstance.LogEvent("win", "win", selectedLevelNo + string.Empty);
-                // The last level, 5, unlocks nothing further, and the win panel layout below is
-                // not applied for it.
+                // The last level, 5, unlocks nothing further.
                 if (selectedLevelNo >= 5)
                 {
                 }
@@ -1816,12 +1815,12 @@ public class GameManager : MonoBehaviour
                 {
 
                     nextLevelUnlocked();
-                    // Child 0 of the game-over screen is the win panel and child 1 is the lose
-                    // panel. One is shown and the other is scaled to zero.
-                    GameOverScreen.transform.GetChild(0).transform.transform.localScale = Vector3.one;
-                    GameOverScreen.transform.GetChild(1).transform.transform.localScale = Vector3.zero;
-                    GameOverScreen.transform.GetChild(0).transform.Find("level no text/Text").GetComponent<Text>().text = "level " + GetInstance.selectedLevelNo;
                 }
+                // Child 0 of the game-over screen is the win panel and child 1 is the lose
+                // panel. One is shown and the other is scaled to zero.
+                GameOverScreen.transform.GetChild(0).transform.transform.localScale = Vector3.one;
+                GameOverScreen.transform.GetChild(1).transform.transform.localScale = Vector3.zero;
+                GameOverScreen.transform.GetChild(0).transform.Find("level no text/Text").GetComponent<Text>().text = "level " + GetInstance.selectedLevelNo;
 
 
 

@@ -210,6 +210,10 @@ public class InGameTests
         h.Run("wait 0.5");
         Assert.NotNull(h.Find("EndCutScene(Clone)"));
         Assert.False(Active(h, "IngameMenu"));
+        Transform screen = h.Find("gamedecision(Clone)").transform;
+        Assert.Equal(Vector3.one, screen.GetChild(0).localScale);
+        Assert.Equal(Vector3.zero, screen.GetChild(1).localScale);
+        Assert.Equal("level 5", screen.GetChild(0).Find("level no text/Text").GetComponent<Text>().text);
         Assert.Null(h.Find("Traffic"));
         h.Run("wait 8");
         Assert.Equal("InGame", SceneManager.GetActiveScene().name);
