@@ -999,8 +999,8 @@ public class GameManager : MonoBehaviour
     {
         if (soundStatus)
         {
-            soundButtonObj.transform.GetChild(0).gameObject.SetActive(false);
-            soundButtonObj.transform.GetChild(1).gameObject.SetActive(true);
+            soundButtonObj.transform.GetChild(0).gameObject.SetActive(true);
+            soundButtonObj.transform.GetChild(1).gameObject.SetActive(false);
 
             soundStatus = false;
             SoundIntegration.GetInstance.setSoundMode(soundStatus);
@@ -1008,8 +1008,8 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            soundButtonObj.transform.GetChild(0).gameObject.SetActive(true);
-            soundButtonObj.transform.GetChild(1).gameObject.SetActive(false);
+            soundButtonObj.transform.GetChild(0).gameObject.SetActive(false);
+            soundButtonObj.transform.GetChild(1).gameObject.SetActive(true);
             soundStatus = true;
             SoundIntegration.GetInstance.setSoundMode(soundStatus);
         }
@@ -1025,16 +1025,16 @@ public class GameManager : MonoBehaviour
     {
         if (musicStatus)
         {
-            soundButtonObj.transform.GetChild(0).gameObject.SetActive(false);
-            soundButtonObj.transform.GetChild(1).gameObject.SetActive(true);
+            soundButtonObj.transform.GetChild(0).gameObject.SetActive(true);
+            soundButtonObj.transform.GetChild(1).gameObject.SetActive(false);
             musicStatus = false;
             PlayBackgroundSound.GetInstance.muteBGSound();
 
         }
         else
         {
-            soundButtonObj.transform.GetChild(0).gameObject.SetActive(true);
-            soundButtonObj.transform.GetChild(1).gameObject.SetActive(false);
+            soundButtonObj.transform.GetChild(0).gameObject.SetActive(false);
+            soundButtonObj.transform.GetChild(1).gameObject.SetActive(true);
             musicStatus = true;
            // Turning music back on during play calls stopBgSound, because gameplay runs without
            // menu music.
@@ -1610,7 +1610,7 @@ public class GameManager : MonoBehaviour
         if (!callonce)
         {
             setAllScreenDisable();
-            callonce = false;
+            callonce = true;
             if (SettingScreen == null)
             {
                 SettingScreen = GameObject.Instantiate(Resources.Load("PREFABS/settings") as GameObject);

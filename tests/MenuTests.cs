@@ -118,6 +118,7 @@ public class MenuTests
         h.Run("tap btn_music");
         Assert.Equal(0, PlayerPrefs.GetInt("musicStatus"));
         Assert.Equal(0f, GameManager.GetInstance.GetComponent<AudioSource>().volume);
+        Assert.True(h.Find("settings(Clone)/musicbg/btn_music/off").activeSelf);
         h.Run("wait 0.5");
         Assert.Contains("play: BUTTON_CLICK_SOUND", h.Run("tap btn_sound"));
         Assert.Equal(0, PlayerPrefs.GetInt("soundStatus"));
