@@ -195,11 +195,13 @@ public class AICarController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the rear wheels are driven in reverse.
+    /// Only the rear wheels are driven in reverse; the front wheels let go of drive's torque.
     /// </summary>
     private void reverseMove() {
         backLeft.motorTorque = -maxReverseTorque;
         backRight.motorTorque = -maxReverseTorque;
+        frontLeft.motorTorque = 0;
+        frontRight.motorTorque = 0;
     }
 
     /// <summary>
@@ -271,7 +273,7 @@ public class AICarController : MonoBehaviour {
     /// </summary>
     private void smoothTurnWheel() {
         frontLeft.steerAngle = Mathf.Lerp(frontLeft.steerAngle, targetSteerAngle, Time.deltaTime * turningSpeed);
-        frontRight.steerAngle = Mathf.Lerp(frontLeft.steerAngle, targetSteerAngle, Time.deltaTime * turningSpeed);
+        frontRight.steerAngle = Mathf.Lerp(frontRight.steerAngle, targetSteerAngle, Time.deltaTime * turningSpeed);
     }
 
     private void applyBreaks() {
@@ -321,15 +323,15 @@ public class AICarController : MonoBehaviour {
     /// <summary>
     /// The countdown rests below zero and only reaches 0 on the second waypoint after a Bus_End.
     /// The car then jumps back 4–7 waypoints (the upper bound of Random.Range is exclusive). With
-    /// 20 waypoints and index 2 minus 5: -3 + 19 = 16.
+    /// 20 waypoints and index 2 minus 5: -3 + 20 = 17.
     /// </summary>
     public void onBusPass() {
         countDownToChangeLane--;
         if (countDownToChangeLane == 0){
 
             currentPathIndex -= UnityEngine.Random.Range(4, 8);
-            if (currentPathIndex < 0) {
-                currentPathIndex += (wayPointParent.childCount - 1);
+            while (currentPathIndex < 0) {
+                currentPathIndex += wayPointParent.childCount;
             }
 
             targetPos = wayPointParent.GetChild(currentPathIndex).gameObject.transform.position;
@@ -376,13 +378,13 @@ public class AICarController : MonoBehaviour {
     }
 
     /// <summary>
-    /// If isNeedmaxtorque is set, the first boost lasts 10 seconds and clears the flag. Every later
-    /// boost lasts 2 seconds.
+    /// If isNeedmaxtorque is set, the first boost lasts 10 seconds and clears the flag when it ends.
+    /// Every later boost lasts 2 seconds from its own start.
     /// </summary>
     private void applyMaxTorque() {
         isUseMaxForce = true;
+        CancelInvoke("useOriginalTorque");
         if (isNeedmaxtorque) {
-            isNeedmaxtorque = false;
             Invoke("useOriginalTorque", MAX_FORCE_APPLY_TIME_LIMIT * 5);
         }
         else {
@@ -392,6 +394,7 @@ public class AICarController : MonoBehaviour {
 
     private void useOriginalTorque() {
         isUseMaxForce = false;
+        isNeedmaxtorque = false;
     }
 
     private void useFullTorque() {

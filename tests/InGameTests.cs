@@ -359,10 +359,14 @@ public class InGameTests
         AICarController ai = h.Find("AICar").GetComponent<AICarController>();
         h.Run("wait 2");
         Assert.True(ai.frontLeft.steerAngle < -2);
+        Assert.Equal(900f, ai.backLeft.motorTorque);
         h.Run("move Barricade -8 1 -14");
         h.Run("wait 1");
         Assert.True(ai.frontLeft.steerAngle > 10);
         Assert.Equal(0f, ai.frontLeft.brakeTorque);
+        h.Run("wait 7");
+        Assert.Equal(-200f, ai.backLeft.motorTorque);
+        Assert.Equal(0f, ai.frontLeft.motorTorque);
         h.Run("tap btn_gear");
         h.Run("down btn_accelerator");
         h.Run("wait 3");
