@@ -90,12 +90,11 @@ public class BoatLifeBar : MonoBehaviour
 
         while (delta < duration)
         {
-            // Offsets are around zero, not around the original position, which is restored when
-            // the shake ends.
+            // Offsets are around the original position, which is restored when the shake ends.
             float x = Random.Range(-1f, 1f) * magnitude;
             float y = Random.Range(-1f, 1f) * magnitude;
 
-            this.transform.localPosition = new Vector3(x, y, originalPos.z);
+            this.transform.localPosition = new Vector3(originalPos.x + x, originalPos.y + y, originalPos.z);
 
             delta += Time.deltaTime;
 
