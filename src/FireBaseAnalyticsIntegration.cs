@@ -28,7 +28,7 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
 	public const string StoreAd = "StoreAd";
 	public const string InterstitialAd = "InterstitialAd";
 	public const string Purchase10RS = "Purchase10RS";
-	public const string Purchase50RS = "Purchase10RS";
+	public const string Purchase50RS = "Purchase50RS";
 
 	/// <summary>
 	/// Stays false until the dependency check reports Available, so every LogEvent call before then
@@ -73,7 +73,7 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
 		if (isReady)
 		{
 			// Log an event with a double parameter.
-			FirebaseAnalytics.LogEvent("progress", "percent", 0.4f);
+			FirebaseAnalytics.LogEvent("progress", "percent", value);
 		}
 	}
 
@@ -82,7 +82,7 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
 		if (isReady)
 		{
 			// Log an event with an int parameter.
-			FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore, FirebaseAnalytics.ParameterScore, 42);
+			FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore, FirebaseAnalytics.ParameterScore, value);
 		}
 	}
 
@@ -120,8 +120,8 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
             new Parameter("Param_10", Param_10),
 
             new Parameter("Currency_Id", Currency_Id),
-            new Parameter("Currency_Value", 0L),
-            new Parameter("Account_Balance", 0L)
+            new Parameter("Currency_Value", Currency_Value),
+            new Parameter("Account_Balance", Account_Balance)
         });
         }
     }
