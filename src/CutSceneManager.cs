@@ -120,7 +120,7 @@ public class CutSceneManager : MonoBehaviour
         {
             // Moves along this manager's forward axis, not the bus's own axis, at busMovingSpeed
             // units per second.
-            busTransform.Translate(transform.forward * busMovingSpeed * Time.deltaTime);
+            busTransform.Translate(transform.forward * busMovingSpeed * Time.deltaTime, Space.World);
         }
     }
 

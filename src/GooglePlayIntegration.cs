@@ -219,11 +219,14 @@ public class GooglePlayIntegration : MonoBehaviour
             if (Social.localUser.authenticated)
             {
                 // Progress of 100 fully unlocks the achievement, and steps is not used. The
-                // callback adds 5 coins on every call, whatever success is.
+                // callback adds 5 coins only when the report succeeds.
                 Social.ReportProgress(achievement, 100.0f, (bool success) =>
                 {
-                    GameManager.GetInstance.updateCoins(5);
-                    NativeFunctionalityIntegration.SharedInstance.showToastMessage("You got 5 coins");
+                    if (success)
+                    {
+                        GameManager.GetInstance.updateCoins(5);
+                        NativeFunctionalityIntegration.SharedInstance.showToastMessage("You got 5 coins");
+                    }
                 });
             }
         }

@@ -65,8 +65,7 @@ public class PlayerController : MonoBehaviour {
 
     IEnumerator StopAllPhysics(){
         yield return new WaitForSeconds(0.5f);
-        // Toggles the pause flag rather than setting it.
-        CARCONTROLLERENGINE.RigidbodyPause.Instance.pause = !CARCONTROLLERENGINE.RigidbodyPause.Instance.pause;
+        CARCONTROLLERENGINE.RigidbodyPause.Instance.pause = true;
         StopCoroutine("StopAllPhysics");
     }
 

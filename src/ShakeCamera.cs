@@ -45,6 +45,8 @@ public class ShakeCamera : MonoBehaviour {
         else if (Shaking)
         {
 			Shaking = false;
+			transform.position = OriginalPos;
+			transform.rotation = OriginalRot;
 
 		}
 	}

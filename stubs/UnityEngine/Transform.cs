@@ -2,6 +2,8 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
+    public enum Space { World, Self }
+
     public class Transform : Component {
         Vector3 lp, ls = Vector3.one;
         Quaternion lr = Quaternion.identity;
@@ -62,6 +64,7 @@ namespace UnityEngine {
         }
 
         public void Translate(Vector3 v) => position += rotation * v;
+        public void Translate(Vector3 v, Space relativeTo) => position += relativeTo == Space.World ? v : rotation * v;
         public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition) {
