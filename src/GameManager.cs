@@ -226,7 +226,6 @@ public class GameManager : MonoBehaviour
     }
     private bool calloncesplash;
     private bool nextbuttonclicked;
-    private static System.Collections.Generic.Dictionary<string, int> pl;
 
     /// <summary>
     /// This unloads assets no longer referenced and forces a garbage collection. Both can cause a

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
@@ -10,7 +9,6 @@ public class UIAnimationManager : MonoBehaviour {
 	private static UIAnimationManager _instance = null;
 	public GameObject audioOneShotButton;
     GameObject currentObject;
-    static Dictionary<string, int> pm;
 
     public static UIAnimationManager GetInstance
     {
