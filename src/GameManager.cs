@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -137,8 +136,8 @@ public class GameManager : MonoBehaviour
     //called once at starting 
     public void Awake()
     {
-        // A timeout of -1 keeps the screen from dimming or sleeping while this object exists.
-        Screen.sleepTimeout = -1;
+        // NeverSleep keeps the screen from dimming or sleeping while this object exists.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Only the first GameManager survives scene loads. Any later copy, such as the one in a
         // reloaded MainMenu scene, destroys itself so the same coins, states and screens are used
         // everywhere.
@@ -1399,7 +1398,7 @@ public class GameManager : MonoBehaviour
         // The coroutine waits until a loading screen exists, because the progress bar lives inside
         // it.
         yield return new WaitUntil(() => LoadingScreen != null);
-        AsyncOperation operation = SceneManager.LoadSceneAsync(levelName+String.Empty);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(levelName);
         while (!operation.isDone)
         {
             // Unity reports async load progress only up to 0.9 before activation, so it is
@@ -1708,7 +1707,7 @@ public class GameManager : MonoBehaviour
             {
                 // The popup comes from the PurchaseSuccessPrefab field, not from Resources, so
                 // that field must be assigned.
-                PurchaseSuccessFailPopup = GameObject.Instantiate(PurchaseSuccessPrefab) as GameObject;
+                PurchaseSuccessFailPopup = GameObject.Instantiate(PurchaseSuccessPrefab);
             }
 
             if (isPurchaseSuccess)
@@ -1751,8 +1750,7 @@ public class GameManager : MonoBehaviour
             isGamePause = true;
             if (GameOverScreen == null)
             {
-                GameObject go = GameObject.Instantiate(Resources.Load("PREFABS/gamedecision") as GameObject);
-                GameOverScreen = go;
+                GameOverScreen = GameObject.Instantiate(Resources.Load("PREFABS/gamedecision") as GameObject);
             
                 GameOverScreen.transform.localScale = Vector3.one;
             }
@@ -1817,8 +1815,8 @@ public class GameManager : MonoBehaviour
                 }
                 // Child 0 of the game-over screen is the win panel and child 1 is the lose
                 // panel. One is shown and the other is scaled to zero.
-                GameOverScreen.transform.GetChild(0).transform.transform.localScale = Vector3.one;
-                GameOverScreen.transform.GetChild(1).transform.transform.localScale = Vector3.zero;
+                GameOverScreen.transform.GetChild(0).transform.localScale = Vector3.one;
+                GameOverScreen.transform.GetChild(1).transform.localScale = Vector3.zero;
                 GameOverScreen.transform.GetChild(0).transform.Find("level no text/Text").GetComponent<Text>().text = "level " + GetInstance.selectedLevelNo;
 
 
@@ -1828,8 +1826,8 @@ public class GameManager : MonoBehaviour
             else
             {
                 FireBaseAnalyticsIntegration.SharedInstance.LogEvent("lose", "lose", selectedLevelNo + string.Empty);
-                GameOverScreen.transform.GetChild(0).transform.transform.localScale = Vector3.zero;
-                GameOverScreen.transform.GetChild(1).transform.transform.localScale = Vector3.one;
+                GameOverScreen.transform.GetChild(0).transform.localScale = Vector3.zero;
+                GameOverScreen.transform.GetChild(1).transform.localScale = Vector3.one;
                 GameOverScreen.transform.GetChild(1).transform.Find("level no text/Text").GetComponent<Text>().text = "level " + GetInstance.selectedLevelNo;
 
             }
