@@ -106,9 +106,9 @@ public class SoundIntegration : MonoBehaviour
 		if (!sSource.GetComponent<AudioSource>().isPlaying)
 		{
 			sSource.clip = GetInstance.SoundClip[(int)clipIndex] as AudioClip;
-			// Clip value 0 ignores AudioListener pause and volume, so it stays audible through
+			// The menu music ignores AudioListener pause and volume, so it stays audible through
 			// PauseSound.
-			if((int)clipIndex == 0) {
+			if(clipIndex == SOUND_CLIP.MENU_BG_SOUND) {
 				sSource.GetComponent<AudioSource>().ignoreListenerPause = true;
 				sSource.GetComponent<AudioSource>().ignoreListenerVolume = true;
 			}
