@@ -29,8 +29,7 @@ public class DirectionBar : MonoBehaviour {
         while (true)
         {
             this.transform.LookAt(targetTransform);
-            var n = Vector3.Distance(ship.position, targetTransform.position);
-            if (n <= 20)
+            if (Vector3.Distance(ship.position, targetTransform.position) <= 20)
             {
                 getNextTarget();
             }

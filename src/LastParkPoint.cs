@@ -24,10 +24,9 @@ public class LastParkPoint : MonoBehaviour
         {
             return;
         }
-        var n = Vector3.Distance(this.transform.position, Ship.transform.position);
         // The animator is switched on once the ship comes within 500 units and is never switched
         // off here.
-        if (n <= 500 && !this.Anim.enabled)
+        if (Vector3.Distance(this.transform.position, Ship.transform.position) <= 500 && !this.Anim.enabled)
         {
             this.Anim.enabled = true;
         }

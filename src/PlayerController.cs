@@ -70,10 +70,9 @@ public class PlayerController : MonoBehaviour {
     }
 
     public void getNextIndex() {
-        int current = currentIndex;
         // Progress only advances when the next checkpoint is hit in order. Skipped or repeated
         // checkpoints leave PreviousIndex unchanged.
-        if (current == (PreviousIndex + 1))
+        if (currentIndex == (PreviousIndex + 1))
         {
             PreviousIndex = currentIndex;
         }
