@@ -17,7 +17,7 @@ public class BoatLifeBar : MonoBehaviour
     public float dmgConst;
     public float maxTime = 2f;
     private float startTime;
-    private bool flag;
+    private bool hasCollided;
     private bool canCollide = true;
 
     // Use this for initialization
@@ -29,9 +29,9 @@ public class BoatLifeBar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Any collision sets flag. Damage is blocked until maxTime has passed since the last
+        // Any collision sets hasCollided. Damage is blocked until maxTime has passed since the last
         // damaging hit, not since the last contact.
-        if (!flag)
+        if (!hasCollided)
         {
             return;
         }
@@ -39,7 +39,7 @@ public class BoatLifeBar : MonoBehaviour
         if (passedTime >= this.maxTime)
         {
             this.canCollide = true;
-            this.flag = false;
+            this.hasCollided = false;
         }
         else
         {
@@ -49,7 +49,7 @@ public class BoatLifeBar : MonoBehaviour
 
     public void OnCollisionEnter(Collision col)
     {
-        this.flag = true;
+        this.hasCollided = true;
         if (!this.canCollide)
         {
             return;

@@ -50,11 +50,11 @@ public class HandleApplicationState : MonoBehaviour
 		}
 	}
 
-	private void OnApplicationFocus ( bool pauseStatus ) 
+	private void OnApplicationFocus ( bool hasFocus ) 
 	{
 		// Runs when focus is lost (argument false). The method it calls also moves an in-level
 		// game to the pause menu.
-		if (!pauseStatus )
+		if (!hasFocus )
 		{
 			applicationWillEnterForeground();
 		}
