@@ -80,7 +80,7 @@ public class GameContol : MonoBehaviour {
 
                 if (GameManager.GetInstance.selectedLevelNo == 1)
                 {
-                    GameObject g1 = (GameObject)Instantiate (cutScenePrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity);
+                    GameObject g1 = (GameObject)Instantiate (cutScenePrefab, Vector3.zero, Quaternion.identity);
 
                     g1.GetComponent<CutSceneManager>().startScene (onCutSceneEnd);
                 }
@@ -171,7 +171,6 @@ public class GameContol : MonoBehaviour {
             if (GameManager.GetInstance.selectedLevelNo == 1)
             {
                 LevelAssets[0].SetActive(true);
-                SmokePartical = LevelAssets[0].transform.Find("Vehicle/Particles/ParticleBurnoutSmoke").gameObject.GetComponent<ParticleSystem>();
                 SmokePartical = LevelAssets[0].transform.Find("Vehicle/Particles/ParticleBurnoutSmoke").gameObject.GetComponent<ParticleSystem>();
 
                 Destroy(LevelAssets[1]);
@@ -325,7 +324,7 @@ public class GameContol : MonoBehaviour {
     {
         // Hides the in-game menu while the end cut scene plays.
         transform.Find("IngameMenu").gameObject.SetActive (false);
-        GameObject g2 = (GameObject)Instantiate(cutScene1Prefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+        GameObject g2 = (GameObject)Instantiate(cutScene1Prefab, Vector3.zero, Quaternion.identity);
 
         g2.GetComponent<EndCutSceneManager>().startScene(gotoMainMenu);
     }
